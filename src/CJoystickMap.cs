@@ -272,9 +272,10 @@ public partial class CJoystickMap : ScriptableObject
             }
         }
 
-        // Only a file with a name replaces the lists; the name itself is not copied into mapName.
+        // Only a file with a name replaces the name and the lists.
         if (mapName != null)
         {
+            this.mapName = mapName;
             this.axisList = axisData.ToArray();
             this.buttonList = buttonData.ToArray();
             axisMultiplierList = multiplierData.ToArray();

@@ -68,8 +68,7 @@ namespace GartaLio.UI
                         }
                         else if (this.animation.direction == Direction.Right)
                         {
-                            // Unlike the other directions this also adds the current position.
-                            initialPosition += Vector3.right * manager.Dimensions.x + position;
+                            initialPosition += Vector3.right * manager.Dimensions.x;
                         }
                         else if (this.animation.direction == Direction.Bottom)
                         {

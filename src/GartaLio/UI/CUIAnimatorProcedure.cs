@@ -152,6 +152,14 @@ namespace GartaLio.UI
 
         public void StartLoop(CUIAnimationState aState)
         {
+            aState.Start(_manager);
+
+            if (_currentAnimation != null)
+            {
+                StopCoroutine(_currentAnimation);
+            }
+
+            _currentAnimation = StartCoroutine(LoopAnimation(aState));
         }
     }
 }

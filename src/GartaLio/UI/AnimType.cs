@@ -1,0 +1,10 @@
+namespace GartaLio.UI
+{
+    public enum AnimType
+    {
+        Translate,
+        Rotate,
+        Scale,
+        Fade,
+    }
+}
