@@ -10,10 +10,7 @@ namespace SimpleJSON
         /// <summary>
         /// Throws System.Text.Json.JsonException when the text is not JSON.
         /// </summary>
-        public static JSONNode Parse(string aJSON)
-        {
-            return JSONNode.Wrap(JsonNode.Parse(aJSON), null, null);
-        }
+        public static JSONNode Parse(string aJSON) => JSONNode.Wrap(JsonNode.Parse(aJSON), null, null);
     }
 
 #pragma warning disable CS0660, CS0661
@@ -28,10 +25,7 @@ namespace SimpleJSON
         // A string key in an object or an int index in an array.
         private object _key;
 
-        internal JSONNode(JsonNode aNode)
-        {
-            _node = aNode;
-        }
+        internal JSONNode(JsonNode aNode) => _node = aNode;
 
         public JSONNode this[string aKey]
         {
@@ -48,15 +42,8 @@ namespace SimpleJSON
             }
         }
 
-        public int Count
-        {
-            get { return _node is JsonArray array ? array.Count : _node is JsonObject obj ? obj.Count : 0; }
-        }
-
-        public string Value
-        {
-            get { return _node is JsonValue value && value.TryGetValue(out string text) ? text : _node?.ToJsonString(); }
-        }
+        public int Count => _node is JsonArray array ? array.Count : _node is JsonObject obj ? obj.Count : 0;
+        public string Value => _node is JsonValue value && value.TryGetValue(out string text) ? text : _node?.ToJsonString();
 
         public int AsInt
         {
@@ -73,25 +60,10 @@ namespace SimpleJSON
         /// <summary>
         /// A missing entry reads as an empty array; another value as null.
         /// </summary>
-        public JSONArray AsArray
-        {
-            get { return _node == null ? new JSONArray() : this as JSONArray; }
-        }
-
-        public override string ToString()
-        {
-            return _node == null ? "null" : _node.ToJsonString();
-        }
-
-        public static implicit operator JSONNode(string aValue)
-        {
-            return new JSONNode(aValue == null ? null : JsonValue.Create(aValue));
-        }
-
-        public static implicit operator string(JSONNode aNode)
-        {
-            return aNode == null ? null : aNode.Value;
-        }
+        public JSONArray AsArray => _node == null ? new JSONArray() : this as JSONArray;
+        public override string ToString() => _node == null ? "null" : _node.ToJsonString();
+        public static implicit operator JSONNode(string aValue) => new JSONNode(aValue == null ? null : JsonValue.Create(aValue));
+        public static implicit operator string(JSONNode aNode) => aNode == null ? null : aNode.Value;
 
         public static bool operator ==(JSONNode aLeft, object aRight)
         {
@@ -100,10 +72,7 @@ namespace SimpleJSON
             return ReferenceEquals(aLeft, aRight) || (leftNull && rightNull);
         }
 
-        public static bool operator !=(JSONNode aLeft, object aRight)
-        {
-            return !(aLeft == aRight);
-        }
+        public static bool operator !=(JSONNode aLeft, object aRight) => !(aLeft == aRight);
 
         internal static JSONNode Wrap(JsonNode aNode, JSONNode aParent, object aKey)
         {

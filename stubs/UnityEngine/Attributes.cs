@@ -20,10 +20,7 @@ namespace UnityEngine
     {
         public readonly string tooltip;
 
-        public TooltipAttribute(string aTooltip)
-        {
-            tooltip = aTooltip;
-        }
+        public TooltipAttribute(string aTooltip) => tooltip = aTooltip;
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -31,10 +28,7 @@ namespace UnityEngine
     {
         public Type m_Type0;
 
-        public RequireComponent(Type aRequiredComponent)
-        {
-            m_Type0 = aRequiredComponent;
-        }
+        public RequireComponent(Type aRequiredComponent) => m_Type0 = aRequiredComponent;
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -54,10 +48,7 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> _listeners = new List<UnityAction>();
 
-        public void AddListener(UnityAction aCall)
-        {
-            _listeners.Add(aCall);
-        }
+        public void AddListener(UnityAction aCall) => _listeners.Add(aCall);
 
         public void Invoke()
         {

@@ -46,10 +46,7 @@ namespace UnityEngine
         /// <summary>
         /// Sets a serialized field, as a scene or an asset file does before the object wakes.
         /// </summary>
-        public static void SetField(Object aTarget, string aField, object aValue)
-        {
-            aTarget.GetType().GetField(aField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(aTarget, aValue);
-        }
+        public static void SetField(Object aTarget, string aField, object aValue) => aTarget.GetType().GetField(aField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(aTarget, aValue);
 
         /// <summary>
         /// Destroys every object and releases all input, as loading an empty scene does.
@@ -158,33 +155,15 @@ namespace UnityEngine
         private static HashSet<KeyCode> _frameKeys = new HashSet<KeyCode>();
         private static HashSet<KeyCode> _lastFrameKeys = new HashSet<KeyCode>();
 
-        public static float GetAxis(string aAxisName)
-        {
-            return _axes.TryGetValue(aAxisName, out float value) ? value : 0;
-        }
-
-        public static bool GetKey(KeyCode aKey)
-        {
-            return _frameKeys.Contains(aKey);
-        }
-
-        public static bool GetKeyDown(KeyCode aKey)
-        {
-            return _frameKeys.Contains(aKey) && !_lastFrameKeys.Contains(aKey);
-        }
-
-        public static bool GetKeyUp(KeyCode aKey)
-        {
-            return !_frameKeys.Contains(aKey) && _lastFrameKeys.Contains(aKey);
-        }
+        public static float GetAxis(string aAxisName) => _axes.TryGetValue(aAxisName, out float value) ? value : 0;
+        public static bool GetKey(KeyCode aKey) => _frameKeys.Contains(aKey);
+        public static bool GetKeyDown(KeyCode aKey) => _frameKeys.Contains(aKey) && !_lastFrameKeys.Contains(aKey);
+        public static bool GetKeyUp(KeyCode aKey) => !_frameKeys.Contains(aKey) && _lastFrameKeys.Contains(aKey);
 
         /// <summary>
         /// Stand-in only: moves an input axis, as a stick or a mouse would.
         /// </summary>
-        public static void SetAxis(string aAxisName, float aValue)
-        {
-            _axes[aAxisName] = aValue;
-        }
+        public static void SetAxis(string aAxisName, float aValue) => _axes[aAxisName] = aValue;
 
         /// <summary>
         /// Stand-in only: holds or releases a key from the next frame on.
@@ -218,20 +197,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object aMessage)
-        {
-            Console.WriteLine(aMessage);
-        }
-
-        public static void LogWarning(object aMessage)
-        {
-            Console.WriteLine("Warning: " + aMessage);
-        }
-
-        public static void LogError(object aMessage)
-        {
-            Console.WriteLine("Error: " + aMessage);
-        }
+        public static void Log(object aMessage) => Console.WriteLine(aMessage);
+        public static void LogWarning(object aMessage) => Console.WriteLine("Warning: " + aMessage);
+        public static void LogError(object aMessage) => Console.WriteLine("Error: " + aMessage);
     }
 
     /// <summary>
@@ -251,29 +219,10 @@ namespace UnityEngine
 
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 
-        public static void DrawSphere(Vector3 aCenter, float aRadius)
-        {
-            Draw("Sphere", aCenter, Vector3.one * aRadius);
-        }
-
-        public static void DrawWireSphere(Vector3 aCenter, float aRadius)
-        {
-            Draw("WireSphere", aCenter, Vector3.one * aRadius);
-        }
-
-        public static void DrawLine(Vector3 aFrom, Vector3 aTo)
-        {
-            Draw("Line", aFrom, aTo);
-        }
-
-        public static void DrawCube(Vector3 aCenter, Vector3 aSize)
-        {
-            Draw("Cube", aCenter, aSize);
-        }
-
-        private static void Draw(string aShape, Vector3 aFrom, Vector3 aTo)
-        {
-            draws.Add(new GizmoDraw(aShape, color, matrix, aFrom, aTo));
-        }
+        public static void DrawSphere(Vector3 aCenter, float aRadius) => Draw("Sphere", aCenter, Vector3.one * aRadius);
+        public static void DrawWireSphere(Vector3 aCenter, float aRadius) => Draw("WireSphere", aCenter, Vector3.one * aRadius);
+        public static void DrawLine(Vector3 aFrom, Vector3 aTo) => Draw("Line", aFrom, aTo);
+        public static void DrawCube(Vector3 aCenter, Vector3 aSize) => Draw("Cube", aCenter, aSize);
+        private static void Draw(string aShape, Vector3 aFrom, Vector3 aTo) => draws.Add(new GizmoDraw(aShape, color, matrix, aFrom, aTo));
     }
 }

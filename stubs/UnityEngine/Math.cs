@@ -18,30 +18,11 @@ namespace UnityEngine
             y = aY;
         }
 
-        public static implicit operator Vector2(Vector3 aVector)
-        {
-            return new Vector2(aVector.x, aVector.y);
-        }
-
-        public static implicit operator Vector3(Vector2 aVector)
-        {
-            return new Vector3(aVector.x, aVector.y, 0);
-        }
-
-        public static bool operator ==(Vector2 aLeft, Vector2 aRight)
-        {
-            return aLeft.x == aRight.x && aLeft.y == aRight.y;
-        }
-
-        public static bool operator !=(Vector2 aLeft, Vector2 aRight)
-        {
-            return !(aLeft == aRight);
-        }
-
-        public override string ToString()
-        {
-            return FormattableString.Invariant($"({x:F2}, {y:F2})");
-        }
+        public static implicit operator Vector2(Vector3 aVector) => new Vector2(aVector.x, aVector.y);
+        public static implicit operator Vector3(Vector2 aVector) => new Vector3(aVector.x, aVector.y, 0);
+        public static bool operator ==(Vector2 aLeft, Vector2 aRight) => aLeft.x == aRight.x && aLeft.y == aRight.y;
+        public static bool operator !=(Vector2 aLeft, Vector2 aRight) => !(aLeft == aRight);
+        public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2})");
     }
 
     public struct Vector3
@@ -63,65 +44,22 @@ namespace UnityEngine
         public static Vector3 right => new Vector3(1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
 
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
-
         public void Normalize()
         {
-            float length = magnitude;
+            float length = ToNumerics().Length();
             this = length > 1e-5f ? this / length : zero;
         }
 
-        public void Scale(Vector3 aScale)
-        {
-            x *= aScale.x;
-            y *= aScale.y;
-            z *= aScale.z;
-        }
-
-        public static Vector3 operator +(Vector3 aLeft, Vector3 aRight)
-        {
-            return new Vector3(aLeft.x + aRight.x, aLeft.y + aRight.y, aLeft.z + aRight.z);
-        }
-
-        public static Vector3 operator -(Vector3 aLeft, Vector3 aRight)
-        {
-            return new Vector3(aLeft.x - aRight.x, aLeft.y - aRight.y, aLeft.z - aRight.z);
-        }
-
-        public static Vector3 operator -(Vector3 aVector)
-        {
-            return new Vector3(-aVector.x, -aVector.y, -aVector.z);
-        }
-
-        public static Vector3 operator *(Vector3 aVector, float aScale)
-        {
-            return new Vector3(aVector.x * aScale, aVector.y * aScale, aVector.z * aScale);
-        }
-
-        public static Vector3 operator *(float aScale, Vector3 aVector)
-        {
-            return aVector * aScale;
-        }
-
-        public static Vector3 operator /(Vector3 aVector, float aDivisor)
-        {
-            return new Vector3(aVector.x / aDivisor, aVector.y / aDivisor, aVector.z / aDivisor);
-        }
-
-        public override string ToString()
-        {
-            return FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
-        }
-
-        internal Numerics.Vector3 ToNumerics()
-        {
-            return new Numerics.Vector3(x, y, z);
-        }
-
-        internal static Vector3 From(Numerics.Vector3 aVector)
-        {
-            return new Vector3(aVector.X, aVector.Y, aVector.Z);
-        }
+        public void Scale(Vector3 aScale) => this = From(ToNumerics() * aScale.ToNumerics());
+        public static Vector3 operator +(Vector3 aLeft, Vector3 aRight) => From(aLeft.ToNumerics() + aRight.ToNumerics());
+        public static Vector3 operator -(Vector3 aLeft, Vector3 aRight) => From(aLeft.ToNumerics() - aRight.ToNumerics());
+        public static Vector3 operator -(Vector3 aVector) => From(-aVector.ToNumerics());
+        public static Vector3 operator *(Vector3 aVector, float aScale) => From(aVector.ToNumerics() * aScale);
+        public static Vector3 operator *(float aScale, Vector3 aVector) => aVector * aScale;
+        public static Vector3 operator /(Vector3 aVector, float aDivisor) => From(aVector.ToNumerics() / aDivisor);
+        public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
+        internal Numerics.Vector3 ToNumerics() => new Numerics.Vector3(x, y, z);
+        internal static Vector3 From(Numerics.Vector3 aVector) => new Vector3(aVector.X, aVector.Y, aVector.Z);
     }
 
     public struct Quaternion
@@ -136,10 +74,7 @@ namespace UnityEngine
         /// <summary>
         /// Rotates about z, then x, then y, as Unity does.
         /// </summary>
-        public static Quaternion Euler(Vector3 aEuler)
-        {
-            return From(Numerics.Quaternion.CreateFromYawPitchRoll(aEuler.y * Mathf.Deg2Rad, aEuler.x * Mathf.Deg2Rad, aEuler.z * Mathf.Deg2Rad));
-        }
+        public static Quaternion Euler(Vector3 aEuler) => From(Numerics.Quaternion.CreateFromYawPitchRoll(aEuler.y * Mathf.Deg2Rad, aEuler.x * Mathf.Deg2Rad, aEuler.z * Mathf.Deg2Rad));
 
         /// <summary>
         /// The rotation that turns forward (z) to aForward, keeping up (y) above it.
@@ -167,30 +102,11 @@ namespace UnityEngine
             }
         }
 
-        public static Quaternion operator *(Quaternion aLeft, Quaternion aRight)
-        {
-            return From(aLeft.ToNumerics() * aRight.ToNumerics());
-        }
-
-        public static Vector3 operator *(Quaternion aRotation, Vector3 aPoint)
-        {
-            return Vector3.From(Numerics.Vector3.Transform(aPoint.ToNumerics(), aRotation.ToNumerics()));
-        }
-
-        internal Numerics.Quaternion ToNumerics()
-        {
-            return new Numerics.Quaternion(x, y, z, w);
-        }
-
-        private static Quaternion From(Numerics.Quaternion aRotation)
-        {
-            return new Quaternion { x = aRotation.X, y = aRotation.Y, z = aRotation.Z, w = aRotation.W };
-        }
-
-        private static float Degrees(float aRadians)
-        {
-            return (aRadians / Mathf.Deg2Rad % 360 + 360) % 360;
-        }
+        public static Quaternion operator *(Quaternion aLeft, Quaternion aRight) => From(aLeft.ToNumerics() * aRight.ToNumerics());
+        public static Vector3 operator *(Quaternion aRotation, Vector3 aPoint) => Vector3.From(Numerics.Vector3.Transform(aPoint.ToNumerics(), aRotation.ToNumerics()));
+        internal Numerics.Quaternion ToNumerics() => new Numerics.Quaternion(x, y, z, w);
+        private static Quaternion From(Numerics.Quaternion aRotation) => new Quaternion { x = aRotation.X, y = aRotation.Y, z = aRotation.Z, w = aRotation.W };
+        private static float Degrees(float aRadians) => (aRadians / Mathf.Deg2Rad % 360 + 360) % 360;
     }
 
     public struct Matrix4x4
@@ -210,32 +126,12 @@ namespace UnityEngine
             };
         }
 
-        public static Matrix4x4 operator *(Matrix4x4 aLeft, Matrix4x4 aRight)
-        {
-            return new Matrix4x4 { _transposed = aRight._transposed * aLeft._transposed };
-        }
-
-        public Vector3 MultiplyPoint(Vector3 aPoint)
-        {
-            return Vector3.From(Numerics.Vector3.Transform(aPoint.ToNumerics(), _transposed));
-        }
+        public static Matrix4x4 operator *(Matrix4x4 aLeft, Matrix4x4 aRight) => new Matrix4x4 { _transposed = aRight._transposed * aLeft._transposed };
+        public Vector3 MultiplyPoint(Vector3 aPoint) => Vector3.From(Numerics.Vector3.Transform(aPoint.ToNumerics(), _transposed));
     }
 
-    public struct Color
+    public record struct Color(float r, float g, float b, float a)
     {
-        public float r;
-        public float g;
-        public float b;
-        public float a;
-
-        public Color(float aRed, float aGreen, float aBlue, float aAlpha)
-        {
-            r = aRed;
-            g = aGreen;
-            b = aBlue;
-            a = aAlpha;
-        }
-
         public static Color red => new Color(1, 0, 0, 1);
         public static Color green => new Color(0, 1, 0, 1);
         public static Color blue => new Color(0, 0, 1, 1);
@@ -246,14 +142,7 @@ namespace UnityEngine
     {
         public const float Deg2Rad = MathF.PI / 180;
 
-        public static float MoveTowards(float aCurrent, float aTarget, float aMaxDelta)
-        {
-            if (Math.Abs(aTarget - aCurrent) <= aMaxDelta)
-            {
-                return aTarget;
-            }
-            return aCurrent + Math.Sign(aTarget - aCurrent) * aMaxDelta;
-        }
+        public static float MoveTowards(float aCurrent, float aTarget, float aMaxDelta) => Math.Abs(aTarget - aCurrent) <= aMaxDelta ? aTarget : aCurrent + Math.Sign(aTarget - aCurrent) * aMaxDelta;
     }
 
     /// <summary>
@@ -267,10 +156,7 @@ namespace UnityEngine
         private float _timeEnd;
         private float _valueEnd;
 
-        public static AnimationCurve EaseInOut(float aTimeStart, float aValueStart, float aTimeEnd, float aValueEnd)
-        {
-            return new AnimationCurve { _timeStart = aTimeStart, _valueStart = aValueStart, _timeEnd = aTimeEnd, _valueEnd = aValueEnd };
-        }
+        public static AnimationCurve EaseInOut(float aTimeStart, float aValueStart, float aTimeEnd, float aValueEnd) => new AnimationCurve { _timeStart = aTimeStart, _valueStart = aValueStart, _timeEnd = aTimeEnd, _valueEnd = aValueEnd };
 
         public float Evaluate(float aTime)
         {

@@ -28,15 +28,8 @@ namespace UnityEngine
             return ReferenceEquals(aLeft, aRight);
         }
 
-        public static bool operator !=(Object aLeft, Object aRight)
-        {
-            return !(aLeft == aRight);
-        }
-
-        public static implicit operator bool(Object aObject)
-        {
-            return !IsNull(aObject);
-        }
+        public static bool operator !=(Object aLeft, Object aRight) => !(aLeft == aRight);
+        public static implicit operator bool(Object aObject) => !IsNull(aObject);
 
         public static void Destroy(Object aObject)
         {
@@ -60,10 +53,7 @@ namespace UnityEngine
             return Engine.FindObjectOfType<T>();
         }
 
-        private static bool IsNull(Object aObject)
-        {
-            return ReferenceEquals(aObject, null) || aObject._destroyed;
-        }
+        private static bool IsNull(Object aObject) => ReferenceEquals(aObject, null) || aObject._destroyed;
     }
 
     public class GameObject : Object
@@ -88,15 +78,8 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public T GetComponent<T>()
-        {
-            return (T)(object)GetComponent(typeof(T));
-        }
-
-        public Component GetComponent(Type aType)
-        {
-            return _components.FirstOrDefault(aType.IsInstanceOfType);
-        }
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+        public Component GetComponent(Type aType) => _components.FirstOrDefault(aType.IsInstanceOfType);
 
         /// <summary>
         /// Activating wakes the MonoBehaviours added while the object was inactive.
@@ -155,15 +138,8 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
 
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
-
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public Transform transform => gameObject.transform;
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         public T GetComponentInParent<T>()
         {
@@ -199,20 +175,14 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(Coroutine aCoroutine)
-        {
-            _coroutines.Remove(aCoroutine);
-        }
+        public void StopCoroutine(Coroutine aCoroutine) => _coroutines.Remove(aCoroutine);
     }
 
     public sealed class Coroutine
     {
         internal readonly IEnumerator routine;
 
-        internal Coroutine(IEnumerator aRoutine)
-        {
-            routine = aRoutine;
-        }
+        internal Coroutine(IEnumerator aRoutine) => routine = aRoutine;
     }
 
     public class ScriptableObject : Object
@@ -268,10 +238,7 @@ namespace UnityEngine
             }
         }
 
-        public int GetSiblingIndex()
-        {
-            return _parent == null ? 0 : _parent._children.IndexOf(this);
-        }
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
 
         public void SetSiblingIndex(int aIndex)
         {
@@ -282,15 +249,8 @@ namespace UnityEngine
             }
         }
 
-        public void Rotate(Vector3 aEulers)
-        {
-            localRotation = localRotation * Quaternion.Euler(aEulers);
-        }
-
-        public Vector3 TransformDirection(Vector3 aDirection)
-        {
-            return rotation * aDirection;
-        }
+        public void Rotate(Vector3 aEulers) => localRotation = localRotation * Quaternion.Euler(aEulers);
+        public Vector3 TransformDirection(Vector3 aDirection) => rotation * aDirection;
 
         internal void TakePlaceOf(Transform aOld)
         {
@@ -325,9 +285,6 @@ namespace UnityEngine
     /// </summary>
     public class CharacterController : Component
     {
-        public void Move(Vector3 aMotion)
-        {
-            transform.position += aMotion;
-        }
+        public void Move(Vector3 aMotion) => transform.position += aMotion;
     }
 }

@@ -54,10 +54,7 @@ namespace XInputDotNetPure
         private static readonly GamePadState[] _states = new GamePadState[4];
         private static readonly float[,] _vibrations = new float[4, 2];
 
-        public static GamePadState GetState(PlayerIndex aPlayerIndex)
-        {
-            return _states[(int)aPlayerIndex];
-        }
+        public static GamePadState GetState(PlayerIndex aPlayerIndex) => _states[(int)aPlayerIndex];
 
         public static void SetVibration(PlayerIndex aPlayerIndex, float aLeftMotor, float aRightMotor)
         {
@@ -68,17 +65,11 @@ namespace XInputDotNetPure
         /// <summary>
         /// Stand-in only: what the pad reports from now on.
         /// </summary>
-        public static void SetState(PlayerIndex aPlayerIndex, GamePadState aState)
-        {
-            _states[(int)aPlayerIndex] = aState;
-        }
+        public static void SetState(PlayerIndex aPlayerIndex, GamePadState aState) => _states[(int)aPlayerIndex] = aState;
 
         /// <summary>
         /// Stand-in only: the last vibration set on a motor, 0 left and 1 right.
         /// </summary>
-        public static float GetVibration(PlayerIndex aPlayerIndex, int aMotor)
-        {
-            return _vibrations[(int)aPlayerIndex, aMotor];
-        }
+        public static float GetVibration(PlayerIndex aPlayerIndex, int aMotor) => _vibrations[(int)aPlayerIndex, aMotor];
     }
 }
