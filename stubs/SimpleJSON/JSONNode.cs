@@ -42,7 +42,7 @@ namespace SimpleJSON
             }
         }
 
-        public int Count => _node is JsonArray array ? array.Count : _node is JsonObject obj ? obj.Count : 0;
+        public int Count => _node is JsonArray array ? array.Count : 0;
         public string Value => _node is JsonValue value && value.TryGetValue(out string text) ? text : _node?.ToJsonString();
 
         public int AsInt

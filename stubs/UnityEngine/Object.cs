@@ -219,11 +219,7 @@ namespace UnityEngine
 
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent
-        {
-            get { return _parent; }
-            set { SetParent(value); }
-        }
+        public Transform parent => _parent;
 
         public void SetParent(Transform aParent)
         {
