@@ -113,7 +113,7 @@ namespace UnityEngine
         private static MonoBehaviour[] Live()
         {
             _behaviours.RemoveAll(b => b._destroyed);
-            return _behaviours.Where(b => !b._destroyed && b._awoken && b.gameObject.activeSelf).ToArray();
+            return _behaviours.Where(b => b._awoken && b.gameObject.activeSelf).ToArray();
         }
 
         private static void Call(MonoBehaviour aBehaviour, string aMessage)

@@ -71,13 +71,14 @@ namespace GartaLio.ObmeLio
         /// </summary>
         public virtual float GetAxis(Axis aAxis)
         {
-            int axis = GetMap().GetAxis(aAxis);
+            CJoystickMap map = GetMap();
+            int axis = map.GetAxis(aAxis);
             if (axis < 0)
             {
                 return 0;
             }
 
-            return Input.GetAxis("Joystick" + _joystickNumber + "Axis" + axis) * _map.GetAxisMultiplier(aAxis);
+            return Input.GetAxis("Joystick" + _joystickNumber + "Axis" + axis) * map.GetAxisMultiplier(aAxis);
         }
 
         public virtual bool GetTrigger(Axis aAxis, float aThreshold = 1)
