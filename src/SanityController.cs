@@ -18,7 +18,7 @@ public class SanityController : MonoBehaviour
     float m_RotationChangeSpeed = 10f;
 
     float m_TargetIntensity;
-    float m_TargetPeriod;
+    float m_TargetPeriod = 10f;
     float m_TargetRotationSpeed;
 
     public static SanityController Inst

@@ -25,6 +25,8 @@ public class SceneTests
     {
         CameraEffect effect = CreateCamera(out _);
         Assert.Equal(0, effect.intensity);
+        Engine.RunFrame(1f);
+        Assert.Equal(2f, effect.rotationSpeed, 5);
         SanityController.SetIntensity(0.5f);
         Engine.RunFrame(0.1f);
 

@@ -37,7 +37,7 @@ namespace GartaLio.UI
                 manager = aManager;
 
                 // Registers the callback so off-screen origins are recomputed when the screen size
-                // changes; each Start adds it again.
+                // changes; the manager holds it once however often Start runs.
                 manager.AddOnDimensionsChange(UpdateTargetAndOrigin);
 
                 UpdateTargetAndOrigin();

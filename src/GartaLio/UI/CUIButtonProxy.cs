@@ -17,7 +17,8 @@ namespace GartaLio.UI
                 originRotation = aButton.localRotation.eulerAngles,
                 originScale = aButton.localScale,
             });
-            aButton.GetComponent<Button>().onClick.AddListener(() => aAnimator.RunAnim(new CUIAnimationState(aKick, true), false, null, null));
+            CUIAnimationState kick = new CUIAnimationState(aKick, true);
+            aButton.GetComponent<Button>().onClick.AddListener(() => aAnimator.RunAnim(kick, false, null, null));
         }
     }
 }

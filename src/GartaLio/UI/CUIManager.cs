@@ -26,6 +26,7 @@ namespace GartaLio.UI
 
         public void AddOnDimensionsChange(Action aCallback)
         {
+            _onDimensionsChange -= aCallback;
             _onDimensionsChange += aCallback;
         }
 
