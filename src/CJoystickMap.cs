@@ -45,21 +45,21 @@ public partial class CJoystickMap : ScriptableObject
     /// </summary>
     public void CacheData()
     {
-        CJoystick.Axis[] axisCount = CEnumUtils.GetValues<CJoystick.Axis>();
+        CJoystick.Axis[] allAxes = CEnumUtils.GetValues<CJoystick.Axis>();
 
-        _buttonsMap         = new int[axisCount.Length];
-        _axesMap            = new int[axisCount.Length];
-        _axesMultipliers    = new float[axisCount.Length];
-        _names              = new string[axisCount.Length];
-        _axisSprites        = new Sprite[axisCount.Length];
+        _buttonsMap         = new int[allAxes.Length];
+        _axesMap            = new int[allAxes.Length];
+        _axesMultipliers    = new float[allAxes.Length];
+        _names              = new string[allAxes.Length];
+        _axisSprites        = new Sprite[allAxes.Length];
 
         List<CJoystick.Axis> buttonAxisList     = new List<CJoystick.Axis>();
         List<CJoystick.Axis> axisList           = new List<CJoystick.Axis>();
         // Each array slot gets the first matching entry from the serialized list; later duplicates
         // for the same axis are ignored.
-        for (int i = 0; i < axisCount.Length; i++)
+        for (int i = 0; i < allAxes.Length; i++)
         {
-            CJoystick.Axis axis = axisCount[i];
+            CJoystick.Axis axis = allAxes[i];
             int axisInt     = (int)axis;
             // A missing entry gives -1, which is what excludes the axis from the button list
             // below.
@@ -226,12 +226,12 @@ public partial class CJoystickMap : ScriptableObject
         for (int i = 0; i < buttons.Count; i++)
         {
             AxisAssign axis = new AxisAssign();
-            SimpleJSON.JSONNode node2 = buttons[i];
+            SimpleJSON.JSONNode entry = buttons[i];
             // Entries whose input name does not parse as an Axis are skipped instead of failing
             // the whole load.
-            if(GartaLio.CEnumUtils.TryParse<CJoystick.Axis>(node2[INPUT], out axis.axis))
+            if(GartaLio.CEnumUtils.TryParse<CJoystick.Axis>(entry[INPUT], out axis.axis))
             {
-                axis.button = node2[BUTTON].AsInt;
+                axis.button = entry[BUTTON].AsInt;
                 buttonData.Add(axis);
             }
         }
@@ -240,10 +240,10 @@ public partial class CJoystickMap : ScriptableObject
         for (int i = 0; i < axes.Count; i++)
         {
             AxisAssign axis = new AxisAssign();
-            SimpleJSON.JSONNode node2 = axes[i];
-            if (GartaLio.CEnumUtils.TryParse<CJoystick.Axis>(node2[INPUT], out axis.axis))
+            SimpleJSON.JSONNode entry = axes[i];
+            if (GartaLio.CEnumUtils.TryParse<CJoystick.Axis>(entry[INPUT], out axis.axis))
             {
-                axis.button = node2[AXIS].AsInt;
+                axis.button = entry[AXIS].AsInt;
                 axisData.Add(axis);
             }
         }
@@ -252,10 +252,10 @@ public partial class CJoystickMap : ScriptableObject
         for (int i = 0; i < multipliers.Count; i++)
         {
             AxisMultiplier axis = new AxisMultiplier();
-            SimpleJSON.JSONNode node2 = multipliers[i];
-            if (GartaLio.CEnumUtils.TryParse<CJoystick.Axis>(node2[INPUT], out axis.axis))
+            SimpleJSON.JSONNode entry = multipliers[i];
+            if (GartaLio.CEnumUtils.TryParse<CJoystick.Axis>(entry[INPUT], out axis.axis))
             {
-                axis.multiplier = node2[MULTIPLIER].AsFloat;
+                axis.multiplier = entry[MULTIPLIER].AsFloat;
                 multiplierData.Add(axis);
             }
         }
@@ -264,10 +264,10 @@ public partial class CJoystickMap : ScriptableObject
         for (int i = 0; i < names.Count; i++)
         {
             AxisName nameObj = new AxisName();
-            SimpleJSON.JSONNode node2 = names[i];
-            if (GartaLio.CEnumUtils.TryParse<CJoystick.Axis>(node2[INPUT], out nameObj.axis))
+            SimpleJSON.JSONNode entry = names[i];
+            if (GartaLio.CEnumUtils.TryParse<CJoystick.Axis>(entry[INPUT], out nameObj.axis))
             {
-                nameObj.name = node2[NAME];
+                nameObj.name = entry[NAME];
                 nameData.Add(nameObj);
             }
         }
