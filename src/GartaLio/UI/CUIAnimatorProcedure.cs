@@ -67,7 +67,7 @@ namespace GartaLio.UI
         }
 
         /// <summary>
-        /// Restarts when over, which adds another dimension-change callback on each cycle.
+        /// Restarts when over; the manager holds the dimension-change callback once.
         /// </summary>
         private IEnumerator LoopAnimation(CUIAnimationState aState)
         {
